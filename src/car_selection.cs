@@ -117,9 +117,7 @@ public class car_selection : MonoBehaviour
 			// buy car
 			if(GUI.Button(play_btnR, string.Empty, buy_btn))
 			{
-				// The comparison is strict, so cash equal to the price does not buy the car; 500
-				// cash cannot buy a car priced at 500.
-				if(total_cash > car_prices[car_index])
+				if(total_cash >= car_prices[car_index])
 				{
 					total_cash = total_cash - car_prices[car_index];
 					PlayerPrefs.SetInt("user_cash", total_cash);
