@@ -436,7 +436,10 @@ public class InGameGUI : MonoBehaviour
 			ads_obj.SendMessage("ShowInterstitial");
 		}
 
-		googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("StageStatus").SetEventAction("GameOver"));
+		if(googleAnalytics!=null)
+		{
+			googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("StageStatus").SetEventAction("GameOver"));
+		}
 
 
 
