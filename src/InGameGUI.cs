@@ -420,9 +420,7 @@ public class InGameGUI : MonoBehaviour
 		// payout
 		cashier[0] = (int)distance_travelled/2;
 		cashier[1] =close_overtakes*5;
-		// Dividing by 2 and multiplying by 2 cancel out, so this is the distance truncated: 12.6
-		// becomes 12.
-		cashier[2] =(int)(hs_dis_travelled/2f*2f);
+		cashier[2] =(int)hs_dis_travelled;
 		cashier[3] = (int)op_dir_dis;
 
 		final_cash = cashier[0] + cashier[1] + cashier[2] + cashier[3];
